@@ -611,12 +611,12 @@ public class SaveLoad : MonoBehaviour {
 
 		/// <summary>
 		/// After a delete, preset keys above the gap are moved down one page number so each page
-		/// again reads its own "Preset_" keys. The walk stops at the first page number past the
-		/// page count.
+		/// again reads its own "Preset_" keys. The walk begins after the built-in pages, which have
+		/// no "Preset_" keys, and stops at the first page number past the page count.
 		/// </summary>
 		public void ReplaceUserValues(){
 
-			foreach (int i in pageIDList ) {
+			foreach (int i in pageIDList.Where (p => p > startingPageNumber)) {
 				if(i == (FartListScript.NumberOfPages+1)){
 
 					// Reaching a page number one past the count means every remaining page has

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Host;
+using UI.Pagination;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -35,6 +36,35 @@ public static class App
 		string output = Capture(() => commands.ToList().ForEach(c => Commands.Run(c)));
 		Assert.DoesNotContain("Exception", output);
 		return output;
+	}
+
+	/// <summary>
+	/// The Build-A-Fart page with the library closed, where the sliders reach the patch.
+	/// </summary>
+	public static void BuildPage()
+	{
+		Run("wait 1", "call ButtonFunctionality SetPaginationPage 2", "wait 1");
+	}
+
+	/// <summary>
+	/// Saves the current sound, with the fart length slider at length, under name.
+	/// </summary>
+	public static string Save(string name, string length)
+	{
+		return Run("set fartLength " + length, "call FartSynth FartLength", "call ButtonFunctionality SaveFartButton", "set nameInput " + name, "call ButtonFunctionality NameDoneButton", "wait 1");
+	}
+
+	/// <summary>
+	/// The numbers on the fart list's page buttons that are shown.
+	/// </summary>
+	public static string Buttons()
+	{
+		return string.Join(",", Get<Transform>("FartListPagination").GetComponentsInChildren<PaginationButton>(false).Select(b => b.GetComponentInChildren<Text>().text));
+	}
+
+	public static bool Shown(string name)
+	{
+		return Get<Transform>(name).gameObject.activeSelf;
 	}
 
 	public static T Get<T>(string name)
