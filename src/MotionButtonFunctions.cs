@@ -94,7 +94,7 @@ public class MotionButtonFunctions : MonoBehaviour {
 			}
 		}
 		else if (motionDetectionScript.active && !armingTimerBool && !motionDetectionScript.armed) {
-			timerSliderText.text = "Re-arm in: " + Mathf.Round(.5f + timerSliderValue);
+			timerSliderText.text = (modeBool ? "Countdown: " : "Re-arm in: ") + Mathf.Round(.5f + timerSliderValue);
 		}
 	}
 

@@ -1,0 +1,56 @@
+using Xunit;
+
+/// <summary>
+/// The motion and timer triggers on page 3.
+/// </summary>
+public class MotionTests
+{
+	static void MotionPage()
+	{
+		App.Start();
+		App.Run("wait 1", "call ButtonFunctionality SetPaginationPage 3", "wait 1");
+	}
+
+	[Fact]
+	public void AnArmedDeviceFartsWhenMovedThenRearmsAfterTheDelay()
+	{
+		MotionPage();
+		App.Run("set timerSlider 0.5", "call MotionButtonFunctions MDTimerThreshold");
+		Assert.Equal("Re-arm in: 30", App.Text("timerSliderText"));
+
+		App.Run("call MotionButtonFunctions ArmMDToggle");
+		Assert.Equal("Arming Device in: 3", App.Text("armedText"));
+		App.Run("wait 3");
+		Assert.Equal("Armed", App.Text("armedText"));
+
+		string output = App.Run("tilt 0.6 0.6 -1", "wait 0.1", "tilt 0 0 -1", "wait 0.1");
+		Assert.Contains("pd: fartSynth bang", output);
+		Assert.Equal("Reset in: 30", App.Text("timerSliderText"));
+		App.Run("wait 15");
+		Assert.Equal("Reset in: 15", App.Text("timerSliderText"));
+
+		App.Run("wait 15");
+		Assert.Equal("Holding it in...", App.Text("timerSliderText"));
+		Assert.Equal("Armed", App.Text("armedText"));
+		Assert.Contains("pd: fartSynth bang", App.Run("tilt 0.6 0.6 -1", "wait 0.1", "tilt 0 0 -1", "wait 0.1"));
+	}
+
+	[Fact]
+	public void TheTimerFartsAtTheEndOfEachCountdownUntilRepeatIsOff()
+	{
+		MotionPage();
+		App.Run("call MotionButtonFunctions MDModeToggle");
+		Assert.Equal("Mode: Timer", App.Text("modeText"));
+		Assert.Equal("Countdown: 15", App.Text("timerSliderText"));
+
+		App.Run("call MotionButtonFunctions ArmMDToggle", "wait 3");
+		Assert.Equal("Armed", App.Text("armedText"));
+		Assert.DoesNotContain("fartSynth", App.Run("wait 14.5"));
+		Assert.Contains("pd: fartSynth bang", App.Run("wait 0.5"));
+		Assert.Equal("Armed", App.Text("armedText"));
+
+		Assert.Contains("pd: fartSynth bang", App.Run("call MotionButtonFunctions RepeatToggle", "wait 15"));
+		Assert.Equal("Disarmed", App.Text("armedText"));
+		Assert.DoesNotContain("fartSynth", App.Run("wait 15"));
+	}
+}
