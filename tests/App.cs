@@ -51,7 +51,7 @@ public static class App
 	/// </summary>
 	public static string Save(string name, string length)
 	{
-		return Run("set fartLength " + length, "call FartSynth FartLength", "call ButtonFunctionality SaveFartButton", "set nameInput " + name, "call ButtonFunctionality NameDoneButton", "wait 1");
+		return Run("set fartLength " + length, "call FartSynth FartLength", "call ButtonFunctionality SaveFartButton", "set nameInput " + name, "call ButtonFunctionality NameDoneButton", "wait 2");
 	}
 
 	/// <summary>

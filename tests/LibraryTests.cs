@@ -105,4 +105,62 @@ public class LibraryTests
 		Assert.False(PlayerPrefs.HasKey("BuildTutorial"));
 		Assert.Equal(1, PlayerPrefs.GetInt("FartCount"));
 	}
+
+	[Fact]
+	public void AFartNeedsANameAndASavedNameAsksBeforeOverwriting()
+	{
+		App.Start();
+		App.BuildPage();
+		App.Run("call ButtonFunctionality SaveFartButton", "call ButtonFunctionality NameDoneButton");
+		Assert.Equal("This fart needs a name!", App.Text("popUpText"));
+		Assert.True(App.Shown("nameFartInput"));
+		Assert.False(PlayerPrefs.HasKey("NewPage_0"));
+
+		App.Save("A", "0.1");
+		App.Save("A", "0.2");
+		Assert.Equal("Do you want to overwrite this fart with the same name?", App.Text("popUpText"));
+		App.Run("call ButtonFunctionality PopUpNo");
+		Assert.False(App.Shown("popUpWindow"));
+		Assert.Equal(0.1f, PlayerPrefs.GetFloat("Preset_Length_3"));
+
+		App.Save("A", "0.3");
+		string output = App.Run("call ButtonFunctionality PopUpYes");
+		Assert.Equal("Fart Overwritten", App.Text("popUpText"));
+		Assert.Equal(0.3f, PlayerPrefs.GetFloat("Preset_Length_3"));
+		Assert.Equal(3, App.Get<PagedRect>("FartList").NumberOfPages);
+		Assert.Contains("ad: interstitial shown", output);
+	}
+
+	[Fact]
+	public void DeleteAsksFirstAndOnlyForASavedPresetInTheOpenLibrary()
+	{
+		App.Start();
+		App.BuildPage();
+		App.Save("A", "0.1");
+
+		App.Run("call ButtonFunctionality DeleteFartButton", "call ButtonFunctionality PopUpNo");
+		Assert.False(App.Shown("popUpWindow"));
+		Assert.Equal(3, App.Get<PagedRect>("FartList").NumberOfPages);
+
+		App.Run("call FartList SetCurrentPage 2", "call ButtonFunctionality DeleteFartButton");
+		Assert.Equal("Cannot delete a preset!", App.Text("popUpText"));
+
+		App.Run("call ButtonFunctionality PopUpOk", "call FartList SetCurrentPage 3", "call ButtonFunctionality RandomButtonToggle", "wait 1", "call ButtonFunctionality DeleteFartButton");
+		Assert.False(App.Shown("popUpWindow"));
+	}
+
+	[Fact]
+	public void SavedNamesArePackedAfterAGap()
+	{
+		App.Start();
+		PlayerPrefs.SetInt("NewPageID", 4);
+		PlayerPrefs.SetString("NewPage_0", "A");
+		PlayerPrefs.SetString("NewPage_2", "C");
+
+		App.Start(keepPrefs: true);
+		Assert.Equal(new[] { "A", "C" }, App.Get<SaveLoad>("SaveLoad").newPageList);
+		Assert.Equal("C", PlayerPrefs.GetString("NewPage_1"));
+		Assert.False(PlayerPrefs.HasKey("NewPage_2"));
+		Assert.Equal("C", App.Get<PagedRect>("FartList").Pages[3].PageTitle);
+	}
 }

@@ -1,3 +1,4 @@
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -52,5 +53,48 @@ public class MotionTests
 		Assert.Contains("pd: fartSynth bang", App.Run("call MotionButtonFunctions RepeatToggle", "wait 15"));
 		Assert.Equal("Disarmed", App.Text("armedText"));
 		Assert.DoesNotContain("fartSynth", App.Run("wait 15"));
+	}
+
+	[Theory]
+	[InlineData("0.15", false)]
+	[InlineData("0.25", true)]
+	public void OnlyAMoveOfTheThresholdOrMoreFarts(string tilt, bool farts)
+	{
+		MotionPage();
+		App.Run("call MotionButtonFunctions ArmMDToggle", "wait 3");
+		string output = App.Run("tilt " + tilt + " 0 -1", "wait 0.1", "tilt 0 0 -1", "wait 0.1");
+		Assert.Equal(farts, output.Contains("pd: fartSynth bang"));
+	}
+
+	[Fact]
+	public void WithRepeatOffTheDeviceDisarmsAfterTheRearmDelay()
+	{
+		MotionPage();
+		App.Run("call MotionButtonFunctions RepeatToggle", "call MotionButtonFunctions ArmMDToggle", "wait 3", "tilt 0.6 0.6 -1", "wait 0.1", "tilt 0 0 -1", "wait 10");
+		Assert.Equal("Repeat Off", App.Text("repeatText"));
+		Assert.Equal("Disarmed", App.Text("armedText"));
+		Assert.False(App.Get<MotionDetection>("MotionDetection").armed);
+	}
+
+	[Fact]
+	public void CancellingWhileArmingCountsForNoAdAndEverySecondDisarmShowsOne()
+	{
+		MotionPage();
+		App.Run("call MotionButtonFunctions ArmMDToggle", "wait 1", "call MotionButtonFunctions ArmMDToggle", "wait 3");
+		Assert.Equal("Disarmed", App.Text("armedText"));
+
+		Assert.DoesNotContain("ad:", App.Run("call MotionButtonFunctions ArmMDToggle", "wait 3", "call MotionButtonFunctions ArmMDToggle"));
+		Assert.Contains("ad: interstitial shown", App.Run("call MotionButtonFunctions ArmMDToggle", "wait 3", "call MotionButtonFunctions ArmMDToggle"));
+	}
+
+	[Theory]
+	[InlineData(false, 0.166f, "Re-arm in: 10")]
+	[InlineData(true, 0.049f, "Countdown: 15")]
+	public void TheTimerSliderHasAFloor(bool timerMode, float floor, string text)
+	{
+		MotionPage();
+		App.Run(timerMode ? "call MotionButtonFunctions MDModeToggle" : "", "set timerSlider 0", "call MotionButtonFunctions MDTimerThreshold");
+		Assert.Equal(text, App.Text("timerSliderText"));
+		Assert.Equal(floor, App.Get<Slider>("timerSlider").value);
 	}
 }
