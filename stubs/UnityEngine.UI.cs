@@ -66,13 +66,11 @@ namespace UnityEngine.UI
 
 		public float horizontalNormalizedPosition
 		{
-			get { return normalizedPosition.x; }
 			set { normalizedPosition.x = value; onValueChanged.Invoke(normalizedPosition); }
 		}
 
 		public float verticalNormalizedPosition
 		{
-			get { return normalizedPosition.y; }
 			set { normalizedPosition.y = value; onValueChanged.Invoke(normalizedPosition); }
 		}
 	}

@@ -93,11 +93,6 @@ namespace UnityEngine
 		{
 			return new Color(v.x, v.y, v.z, v.w);
 		}
-
-		public static implicit operator Vector4(Color c)
-		{
-			return new Vector4(c.r, c.g, c.b, c.a);
-		}
 	}
 
 	public struct Color

@@ -248,11 +248,6 @@ namespace UnityEngine
 
 		public Transform parent { get; internal set; }
 
-		public int childCount
-		{
-			get { return children.Count; }
-		}
-
 		public Vector3 position
 		{
 			get { return parent == null ? localPosition : parent.position + localPosition; }

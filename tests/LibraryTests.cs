@@ -81,7 +81,7 @@ public class LibraryTests
 		App.Run("call ButtonFunctionality PopUpYes", "wait 1");
 
 		Assert.Equal(4, App.Get<PagedRect>("FartList").NumberOfPages);
-		Assert.Equal(4, App.Get<Transform>("FartListPagination").childCount);
+		Assert.Equal(4, App.Get<Transform>("FartListPagination").GetComponentsInChildren<PaginationButton>(true).Length);
 		Assert.DoesNotContain("fartLength", App.Run("call FartList SetCurrentPage 2"));
 		Assert.Contains("pd: fartLength " + third, App.Run("call FartList SetCurrentPage 3"));
 		Assert.Contains("pd: fartLength " + fourth, App.Run("call FartList SetCurrentPage 4"));
@@ -98,7 +98,7 @@ public class LibraryTests
 
 		App.Run("call Statistics AddFart", "call SaveLoad DeleteAllCustomFarts", "wait 1");
 		Assert.Equal(2, App.Get<PagedRect>("FartList").NumberOfPages);
-		Assert.Equal(2, App.Get<Transform>("FartListPagination").childCount);
+		Assert.Equal(2, App.Get<Transform>("FartListPagination").GetComponentsInChildren<PaginationButton>(true).Length);
 		Assert.False(PlayerPrefs.HasKey("NewPage_0") || PlayerPrefs.HasKey("NewPage_1") || PlayerPrefs.HasKey("Preset_3"));
 
 		App.Run("call SaveLoad DeletePlayerPrefs");
