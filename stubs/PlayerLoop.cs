@@ -75,7 +75,7 @@ namespace UnityEngine
 			foreach (GameObject gone in destroyed.Distinct().ToList())
 			{
 				gone.transform.parent?.children.Remove(gone.transform);
-				objects.RemoveAll(o => gone.Hierarchy().Contains(o));
+				objects.RemoveAll(gone.Hierarchy().ToList().Contains);
 			}
 			destroyed.Clear();
 			Input.EndFrame();
@@ -88,7 +88,7 @@ namespace UnityEngine
 
 		public static void Quit()
 		{
-			Active().ForEach(b => Call(b, "OnApplicationQuit", true));
+			Active().ForEach(b => Call(b, "OnApplicationQuit"));
 			Application.isPlaying = false;
 		}
 

@@ -11,13 +11,7 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		string objectName;
-
-		public virtual string name
-		{
-			get { return objectName; }
-			set { objectName = value; }
-		}
+		public virtual string name { get; set; }
 
 		/// <summary>
 		/// Deferred: the object leaves the hierarchy at the end of the frame.
