@@ -739,11 +739,13 @@ public class ButtonFunctionality : MonoBehaviour
 		} 
 		else if (overWriteConfirmText == true) 
 		{
-			// overWriteConfirmText is not cleared here, so this message repeats on every later
-			// call until another branch clears it.
+			// Cleared here, and Yes and No hidden, so only Ok answers this message.
+			overWriteConfirmText = false;
 			popUpText.text = "Fart Overwritten";
 			popUpWindow.SetActive (true);
 			okButton.SetActive (true);
+			yesButton.SetActive (false);
+			noButton.SetActive (false);
 		}
 		else 
 		{
@@ -936,6 +938,7 @@ public class ButtonFunctionality : MonoBehaviour
 				if (paginationScript.CurrentPage == 3) {
 					motionDetectionScript.active = true;
 					rippleScript.GetComponent<UIRipple> ().enabled = false;
+					JukeBoxInteractionOn ();
 				} else if (paginationScript.CurrentPage != 4) {
 					JukeBoxInteractionOn ();
 				}

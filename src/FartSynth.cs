@@ -583,6 +583,7 @@ public class FartSynth : MonoBehaviour
         wobbleSlider.value = 0;
         lowEndLengthSlider.value = 0;
         squeekPitchSlider.value = 0;
+        squeekLengthSlider.value = 0;
         fartP1.value = 0;
         fartP2.value = 0;
         tootLength.value = 0;
@@ -594,11 +595,12 @@ public class FartSynth : MonoBehaviour
         SqueekToggle();
 
         // In random mode, FartLength, Pitch1, Pitch2, TootLength and TootPitch return without
-        // sending. Only wobble, low-end length and squeek pitch reach the patch then.
+        // sending. Only wobble, low-end length and squeek pitch and length reach the patch then.
         FartLength();
         WobbleSlider();
         LowEndLength();
         SqueekPitch();
+        SqueekLength();
         Pitch1();
         Pitch2();
         TootLength();

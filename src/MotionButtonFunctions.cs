@@ -62,6 +62,8 @@ public class MotionButtonFunctions : MonoBehaviour {
 		timerSlider.value = Mathf.Clamp(timerSlider.value, 0.166f, 1f);
 		timerSliderValue = Mathf.Lerp(0f, 60f, timerSlider.value);
 		timerSliderText.text = "Re-arm in: " + Mathf.Round(.5f + timerSliderValue);
+		motionDetectionScript.timeThreshold = timerSliderValue;
+		motionDetectionScript.timer = motionDetectionScript.timeThreshold;
 	}
 
 
@@ -241,6 +243,7 @@ public class MotionButtonFunctions : MonoBehaviour {
 		randomButtonInteractable = true;
 		modeButtonInteractable = true;
 		armedImage.color = Color.cyan;
+		armButton.sprite = disarmedSprite;
 		motionDetectionScript.timerSet = false;
 		armedText.text = "Disarmed";
 		warningText.SetActive(false);
@@ -252,7 +255,6 @@ public class MotionButtonFunctions : MonoBehaviour {
 			// not.
 			disarmCount++;
 			motionDetectionScript.armed = false;
-			armButton.sprite = disarmedSprite;
 			print("Disarm Count = " + disarmCount + "DisarmThreshold = " + disarmCountThreshold);
 		}
 
@@ -337,10 +339,11 @@ public class MotionButtonFunctions : MonoBehaviour {
 
 
 	/// <summary>
-	/// Restores the system sleep setting so a paused or closed app does not keep the screen awake.
+	/// Restores the system sleep setting so a paused or closed app does not keep the screen awake;
+	/// resuming while armed keeps it awake again.
 	/// </summary>
-	void OnApplicationPause () {
-		Screen.sleepTimeout = SleepTimeout.SystemSetting;
+	void OnApplicationPause (bool paused) {
+		Screen.sleepTimeout = (paused || !motionDetectionScript.armed) ? SleepTimeout.SystemSetting : SleepTimeout.NeverSleep;
 	}
 
 	void OnApplicationQuit () {

@@ -41,8 +41,8 @@ public class MotionDetection : MonoBehaviour {
 		if (active && armed && !timerSet && !motionButtonScript.modeBool) {
 			// The difference uses last step's absolute-value sum, so a change of at least 0.2 in
 			// summed magnitude between physics steps triggers; the first armed step compares
-			// against zero.
-			motionAmount =  oldMotion - (motion.x + motion.y + motion.z);
+			// the readings taken just before arming.
+			motionAmount =  Mathf.Abs(oldMotion - (motion.x + motion.y + motion.z));
 			
 			oldMotion = motion.x + motion.y + motion.z;
 			motion.x = Input.acceleration.x;
@@ -64,6 +64,11 @@ public class MotionDetection : MonoBehaviour {
 				timerSet = true;
 				motionPlay();
 			}
+		}
+		else {
+			// Kept current while not watching, so arming again never compares readings from before.
+			motion = new Vector3(Mathf.Abs(Input.acceleration.x), Mathf.Abs(Input.acceleration.y), Mathf.Abs(Input.acceleration.z));
+			oldMotion = motion.x + motion.y + motion.z;
 		}
 	}
 

@@ -136,7 +136,7 @@ public class SaveLoad : MonoBehaviour {
 			
 			foreach (char c in s)
 			{
-				if (!c.Equals(string.Empty))
+				if (!char.IsWhiteSpace(c))
 				{
 					return true;
 				}

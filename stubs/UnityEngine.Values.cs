@@ -152,6 +152,11 @@ namespace UnityEngine
 		{
 			return value < min ? min : value > max ? max : value;
 		}
+
+		public static float Abs(float f)
+		{
+			return Math.Abs(f);
+		}
 	}
 
 	public static class Random

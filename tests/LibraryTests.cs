@@ -129,6 +129,10 @@ public class LibraryTests
 		Assert.Equal(0.3f, PlayerPrefs.GetFloat("Preset_Length_3"));
 		Assert.Equal(3, App.Get<PagedRect>("FartList").NumberOfPages);
 		Assert.Contains("ad: interstitial shown", output);
+
+		App.Run("call ButtonFunctionality PopUpOk", "call ButtonFunctionality RandomButtonToggle", "call ButtonFunctionality SaveFartButton", "set nameInput A", "call ButtonFunctionality NameDoneButton", "call ButtonFunctionality PopUpYes");
+		Assert.Equal("Fart Overwritten", App.Text("popUpText"));
+		Assert.False(App.Shown("yesButton") || App.Shown("noButton"));
 	}
 
 	[Fact]

@@ -61,16 +61,28 @@ public class MotionTests
 	public void OnlyAMoveOfTheThresholdOrMoreFarts(string tilt, bool farts)
 	{
 		MotionPage();
-		App.Run("call MotionButtonFunctions ArmMDToggle", "wait 3");
+		App.Run("tilt 0 0 -1", "call MotionButtonFunctions ArmMDToggle", "wait 3");
 		string output = App.Run("tilt " + tilt + " 0 -1", "wait 0.1", "tilt 0 0 -1", "wait 0.1");
 		Assert.Equal(farts, output.Contains("pd: fartSynth bang"));
+	}
+
+	[Fact]
+	public void ArmingAgainInAnotherOrientationComparesNoReadingsFromBefore()
+	{
+		MotionPage();
+		Assert.DoesNotContain("fartSynth", App.Run("tilt 0.6 0.6 -1", "call MotionButtonFunctions ArmMDToggle", "wait 3.5"));
+		App.Run("call MotionButtonFunctions ArmMDToggle", "tilt 0 0 -1", "wait 1");
+		Assert.DoesNotContain("fartSynth", App.Run("call MotionButtonFunctions ArmMDToggle", "wait 3.5"));
+		Assert.Equal("Armed", App.Text("armedText"));
 	}
 
 	[Fact]
 	public void WithRepeatOffTheDeviceDisarmsAfterTheRearmDelay()
 	{
 		MotionPage();
-		App.Run("call MotionButtonFunctions RepeatToggle", "call MotionButtonFunctions ArmMDToggle", "wait 3", "tilt 0.6 0.6 -1", "wait 0.1", "tilt 0 0 -1", "wait 10");
+		App.Run("call MotionButtonFunctions RepeatToggle", "call MotionButtonFunctions ArmMDToggle", "wait 3", "tilt 0.6 0.6 -1", "wait 0.1", "tilt 0 0 -1");
+		Assert.Equal("Reset in: 10", App.Text("timerSliderText"));
+		App.Run("wait 10");
 		Assert.Equal("Repeat Off", App.Text("repeatText"));
 		Assert.Equal("Disarmed", App.Text("armedText"));
 		Assert.False(App.Get<MotionDetection>("MotionDetection").armed);
