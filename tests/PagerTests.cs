@@ -83,6 +83,10 @@ public class PagerTests
 		Assert.Equal(1, screens.CurrentPage);
 		App.Run("call Screens ShowLastPage");
 		Assert.Equal(3, screens.CurrentPage);
+
+		screens.Pages[0].PageEnabled = false;
+		App.Run("call Screens PreviousPage");
+		Assert.Equal(3, screens.CurrentPage);
 	}
 
 	[Theory]
@@ -119,13 +123,13 @@ public class PagerTests
 	}
 
 	[Fact]
-	public void RemovingTheCurrentLastPageMovesBack()
+	public void RemovingTheCurrentLastPageMovesToTheNewLastPage()
 	{
 		App.Start();
 		AddFartListPages(2);
 		App.Run("call FartList SetCurrentPage 4", "call FartList RemovePage Page 4");
 		Assert.Equal(3, App.Get<PagedRect>("FartList").NumberOfPages);
-		Assert.Equal(2, App.Get<PagedRect>("FartList").CurrentPage);
+		Assert.Equal(3, App.Get<PagedRect>("FartList").CurrentPage);
 	}
 
 	[Theory]

@@ -561,7 +561,7 @@ namespace UI.Pagination
 			if (!this.UsingScrollRect)
 			{
 				// Animate the pages moving in/out
-				eDirection newDirection = this.CurrentPage >= newPage ? eDirection.Left : eDirection.Right;
+				eDirection newDirection = prevPage >= newPage ? eDirection.Left : eDirection.Right;
 
 				for (int i = 0; i < this.NumberOfPages; i++)
 				{
@@ -652,8 +652,8 @@ namespace UI.Pagination
     protected void SetScrollRectNormalizedPosition()
     {
       // Maps the 1-based page to a 0..1 scroll fraction. For example, page 3 of 5 gives (3 - 1) /
-      // (5 - 1) = 0.5, and the first page gives 0.
-      float calculatedPosition = (CurrentPage - 1f) / (NumberOfPages - 1f);
+      // (5 - 1) = 0.5, and the first page, or a single page, gives 0.
+      float calculatedPosition = NumberOfPages > 1 ? (CurrentPage - 1f) / (NumberOfPages - 1f) : 0f;
 
       if (this.ScrollRect.horizontal)
       {
@@ -783,7 +783,7 @@ namespace UI.Pagination
 				return;
 			}
 			// Picks the nearest enabled page before the current one.
-			var page = Pages.Where(p => Pages.IndexOf(p) + 1 < this.CurrentPage).Last(p => p.PageEnabled == true);
+			var page = Pages.Where(p => Pages.IndexOf(p) + 1 < this.CurrentPage).LastOrDefault(p => p.PageEnabled == true);
 			if (page != null)
 			{
 				SetCurrentPage(page);
@@ -858,12 +858,11 @@ namespace UI.Pagination
 			}
 
 
-			// If pages were removed and the current page no longer exists, it moves back to
-			// NumberOfPages - 1. For example, on page 5 when only 4 pages remain, it moves to page
-			// 3.
+			// If pages were removed and the current page no longer exists, it moves back to the last
+			// page. For example, on page 5 when only 4 pages remain, it moves to page 4.
 			if (this.CurrentPage > this.NumberOfPages && this.NumberOfPages > 0)
 			{
-				SetCurrentPage(Math.Max(this.NumberOfPages - 1, 0));
+				SetCurrentPage(this.NumberOfPages);
 			}
     }
 
@@ -971,8 +970,8 @@ namespace UI.Pagination
 
                 Image img = child.GetComponent<Image>();
 
-                // Adds a new listener on every call, so listeners build up across calls.
-                // RemoveAllListeners clears them.
+                // The listeners are cleared first, so each button keeps one for its own page.
+                btn.Button.onClick.RemoveAllListeners();
                 btn.Button.onClick.AddListener(() => SetCurrentPage(pageNumber));
 
   
@@ -1393,9 +1392,7 @@ namespace UI.Pagination
 			
 			// Work out which distance was the smallest so we know which page to go to.
 			var paginationCenter = ScrollRect.GetComponent<RectTransform>().position;
-			// Keys count only enabled pages from 1. If some pages are disabled, the key can differ
-			// from the page's real number.
-			var currentPageIndex = 1;
+			// Keys are the pages' own numbers, so a disabled page leaves a gap.
 			Dictionary<int, float> pageDistances = new Dictionary<int, float>();
 
 			foreach(var page in Pages)
@@ -1404,7 +1401,7 @@ namespace UI.Pagination
 					continue;
 
 				float pageDistance = Vector2.Distance(paginationCenter, page.GetComponent<RectTransform>().position);
-				pageDistances.Add(currentPageIndex++, pageDistance);
+				pageDistances.Add(GetPageNumber(page), pageDistance);
 			}
 
 			if (pageDistances.Any())
