@@ -968,8 +968,6 @@ namespace UI.Pagination
 
                 PaginationButton btn = child.GetComponent<PaginationButton>();
 
-                Image img = child.GetComponent<Image>();
-
                 // The listeners are cleared first, so each button keeps one for its own page.
                 btn.Button.onClick.RemoveAllListeners();
                 btn.Button.onClick.AddListener(() => SetCurrentPage(pageNumber));
